@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public static class Bezier
+{
+
+    /// <summary>
+    /// Quadratic Bézier with t clamped to [0,1]. At t = 0.5 the point is 0.25·p0 + 0.5·p1 +
+    /// 0.25·p2.
+    /// </summary>
+    public static Vector3 GetPoint(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float oneMinusT = 1f - t;
+        return
+            oneMinusT * oneMinusT * p0 +
+            2f * oneMinusT * t * p1 + t * t * p2;
+    }
+
+    /// <summary>
+    /// t is not clamped here, so values outside [0,1] extend the tangent formula.
+    /// </summary>
+    public static Vector3 GetFirstDerivative(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+    {
+        return
+            2f * (1f - t) * (p1 - p0) + 2f * t * (p2 - p1);
+    }
+
+    /// <summary>
+    /// Cubic Bézier. At t = 0.5 the point is (p0 + 3·p1 + 3·p2 + p3) / 8.
+    /// </summary>
+    public static Vector3 GetPoint(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+    {
+        t = Mathf.Clamp01(t);
+        float oneMinusT = 1f - t;
+        return
+            oneMinusT * oneMinusT * oneMinusT * p0 +
+            3f * oneMinusT * oneMinusT * t * p1 +
+            3f * oneMinusT * t * t * p2 +
+            t * t * t * p3;
+    }
+
+    public static Vector3 GetFirstDerivative(
+        Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+    {
+        // Clamped like GetPoint, so the ends give the tangents at p0 and p3.
+        t = Mathf.Clamp01(t);
+        float oneMinusT = 1f - t;
+        return
+            3f * oneMinusT * oneMinusT * (p1 - p0) +
+            6f * oneMinusT * t * (p2 - p1) +
+            3f * t * t * (p3 - p2);
+    }
+}

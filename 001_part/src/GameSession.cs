@@ -1,0 +1,46 @@
+using UnityEngine;
+using Amazon.DynamoDBv2.DataModel;
+using Amazon.DynamoDBv2;
+using Amazon;
+/// <summary>
+/// Rows in PlayerGameData, written by AmazonController.CreateSessionData.
+/// </summary>
+[DynamoDBTable("PlayerGameData")]
+public class GameSession
+{
+    /// <summary>
+    /// PlayerID alone is the key, so every session for a player shares one key.
+    /// </summary>
+    [DynamoDBHashKey]
+    public string PlayerID
+    {
+        get; set;
+    }
+    [DynamoDBProperty]
+    public string LevelEndTime
+    {
+        get; set;
+    }
+    [DynamoDBProperty]
+    public int Level
+    {
+        get; set;
+    }
+    [DynamoDBProperty]
+    public string GameID
+    {
+        get; set;
+    }
+    [DynamoDBProperty]
+    public string LevelStartTime
+    {
+        get; set;
+    }
+    [DynamoDBProperty]
+    public string SessionStartTime;
+    [DynamoDBProperty]
+    public float Duration
+    {
+        get; set;
+    }
+}
