@@ -37,10 +37,10 @@ public class Bullet : MonoBehaviour {
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        // Only the object whose name equals _target is hit, and it must carry a Virus component.
+        // Only the object whose name equals _target is hit, and it must carry a VirusController.
         if (col.gameObject.name.Equals(_target)){
 
-            col.gameObject.GetComponent<Virus>().DecreaseHealth(damageAmount);
+            col.gameObject.GetComponent<VirusController>().TakeDamage(damageAmount);
 
             Destroy(this.gameObject);
         }

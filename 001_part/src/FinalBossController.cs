@@ -100,5 +100,20 @@ public class FinalBossController : MonoBehaviour
 
     public void TakeDamage(int dmg)
     {
+        health -= dmg;
+        dmgCount += dmg;
+
+        // Every knockbackThreshold of damage sends the boss into a knockback, and the count
+        // starts again.
+        if (dmgCount >= knockbackThreshold)
+        {
+            anim.SetBool("Knockback", true);
+            dmgCount = 0;
+        }
+
+        if (health <= 0 && !explode)
+        {
+            Explode();
+        }
     }
 }

@@ -17,6 +17,15 @@ public class Idle : StateMachineBehaviour
     // OnStateUpdate is called on each Update frame between OnStateEnter and OnStateExit callbacks
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        idleCount += Time.deltaTime;
+
+        // After idleLength seconds in the state the boss picks its next move, and the count
+        // starts again.
+        if (idleCount >= idleLength)
+        {
+            ChooseTransition(animator);
+            idleCount = 0;
+        }
     }
     
     void ChooseTransition(Animator anim)

@@ -335,12 +335,12 @@ public class LevelManager : MonoBehaviour
     /// <summary>Chooses a new type that is different from the one that has been passed in</summary> 
     VirusType ChooseType(VirusType t)
     {
-        // The int overload excludes 3, so only values 0 to 2 are drawn. At least two of them
-        // differ from t, so the loop ends.
-        VirusType newType = (VirusType)UnityEngine.Random.Range(0, 3);
+        // The int overload excludes 4, so values 0 to 3 are drawn, one for each type. Three of
+        // them differ from t, so the loop ends.
+        VirusType newType = (VirusType)UnityEngine.Random.Range(0, 4);
         while (newType == t)
         {
-            newType = (VirusType)UnityEngine.Random.Range(0, 3);
+            newType = (VirusType)UnityEngine.Random.Range(0, 4);
         }
         return newType;
     }

@@ -236,6 +236,7 @@ public class View : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
         LevelManager.instance.boss.SetActive(false);
         finishedPanel.SetActive(true);
+        PlayerSaveHandler.instance.gamesComplete++;
 
 
     }

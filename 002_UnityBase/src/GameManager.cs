@@ -338,13 +338,19 @@ namespace UnityBase
         {
             if (soundChange)
             {
-                // The sound flag, unlike the music flag, is cleared on the first read, so only one
-                // caller per change sees true.
-                soundChange = false;
+                // The sound flag, like the music flag, stays true until the end of the frame, so
+                // every reader in this frame sees the change.
+                StartCoroutine(WaitToResetSoundChange());
                 return true;
             }
             else
                 return soundChange;
+        }
+
+        IEnumerator WaitToResetSoundChange()
+        {
+            yield return new WaitForEndOfFrame();
+            soundChange = false;
         }
 
         #endregion

@@ -42,12 +42,13 @@ namespace UnityBase
 
         public static float ReturnVariance(IList<float> vars)
         {
-            // This averages the squares of the values. For example, {1, 3} gives (1 + 9) / 2 = 5.
-            // An empty list gives NaN.
+            // This averages the squared distances from the mean. For example, {1, 3} gives
+            // (1 + 1) / 2 = 1. An empty list gives NaN.
             float variance = 0.0f;
+            float avg = ReturnAvg(vars);
 
             foreach (var value in vars)
-                variance += value * value;
+                variance += (value - avg) * (value - avg);
 
             variance /= vars.Count;
 

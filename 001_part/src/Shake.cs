@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Jitters the camera around its resting local position while shakeDuration is above zero.
 /// </summary>
-public class CameraShake : MonoBehaviour 
+public class Shake : MonoBehaviour 
 {
     public Transform camTransform;
     public float shakeDuration = 0f;
@@ -29,6 +29,14 @@ public class CameraShake : MonoBehaviour
     void OnEnable()
     {
         originalPos = camTransform.localPosition;
+    }
+
+    /// <summary>
+    /// Sets the shake going for duration seconds.
+    /// </summary>
+    public void MinorShake(float duration)
+    {
+        shakeDuration = duration;
     }
 
     // Update is called once per frame
