@@ -38,6 +38,13 @@ public abstract class SceneTest : IDisposable
         }
     }
 
+    /// <summary>Starts a scene of the test's own, built by build.</summary>
+    protected static void Scene(Action build)
+    {
+        Host.RegisterScene("Test", build);
+        Host.Start("Test");
+    }
+
     /// <summary>Runs a typed command in the example and returns the screen.</summary>
     protected static string Do(string command)
     {
