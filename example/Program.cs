@@ -54,10 +54,14 @@ public static class Example
     {
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string error = words.Length == 0 ? "no command" : Run(words);
-        // Let the frame's scene loads happen and web answers arrive before the screen is shown.
+        // Let the frame's scene loads happen and web answers arrive before the screen is shown; an
+        // answer may send the next request (a confirmed code or a new password logs in).
         Host.Step();
-        Host.WaitForRequests();
-        Host.Step(2);
+        for (int i = 0; i < 2; i++)
+        {
+            Host.WaitForRequests();
+            Host.Step(2);
+        }
         return error == null ? Screen() : error + "\n" + Screen();
     }
 

@@ -13,8 +13,15 @@ public class ControlAudioSource : MonoBehaviour
     {
         source = GetComponent<AudioSource>();
 
-        SwitchOnMusic();
-        SwitchOnSound();
+        // Each source follows its own setting from the start.
+        if (audioType == AudioType.Music)
+        {
+            SwitchOnMusic();
+        }
+        else
+        {
+            SwitchOnSound();
+        }
     }
 
     // Update is called once per frame

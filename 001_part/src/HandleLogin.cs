@@ -122,11 +122,15 @@ public class HandleLogin : MonoBehaviour
     }
 
     /// <summary>
-    /// Saves the player's progress, then logs out and goes back to the login screen.
+    /// Saves a logged-in player's progress, then logs out and goes back to the login screen.
     /// </summary>
     public void Logout()
     {
-        PlayerSaveHandler.instance.Save();
+        // A guest has no save file of its own.
+        if (GameManager.instance.GetIsLoggedIn())
+        {
+            PlayerSaveHandler.instance.Save();
+        }
         GameManager.instance.SetLoggedIn(false);
         GameManager.instance.LoadScene("Login");
     }
