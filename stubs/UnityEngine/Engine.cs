@@ -877,8 +877,17 @@ namespace UnityEngine
 
         static void Pair(Component a, Component b, string message, bool collision)
         {
-            Tell(a, message, collision ? new Collision((Collider)b) : (object)b);
-            Tell(b, message, collision ? new Collision((Collider)a) : (object)a);
+            // Enter, stay and collision go only to pairs of colliders that are still active: one
+            // deactivated by an earlier message of this step gets and causes no more of them.
+            bool exit = message.StartsWith("OnTriggerExit");
+            if (exit || b.go.activeInHierarchy)
+            {
+                Tell(a, message, collision ? new Collision((Collider)b) : (object)b);
+            }
+            if (exit || a.go.activeInHierarchy)
+            {
+                Tell(b, message, collision ? new Collision((Collider)a) : (object)a);
+            }
         }
 
         static void Tell(Component c, string message, object arg)
