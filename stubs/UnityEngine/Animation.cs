@@ -30,7 +30,7 @@ namespace UnityEngine
     {
         internal Dictionary<string, (float length, string method)> clips = new Dictionary<string, (float, string)>();
         readonly Dictionary<string, bool> bools = new();
-        string state;
+        internal string state;
         float stateTime;
         bool fired;
 

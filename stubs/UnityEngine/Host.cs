@@ -134,6 +134,9 @@ namespace UnityEngine.StandIn
         public static void SetClip(Animator animator, string state, float length, string eventMethod) =>
             animator.clips[state] = (length, eventMethod);
 
+        /// <summary>The state that the animator plays now.</summary>
+        public static string State(Animator animator) => animator.state;
+
         /// <summary>Blocks until every web request sent so far has its answer; false on timeout.</summary>
         public static bool WaitForRequests(int timeoutMs = 10000)
         {
