@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// The rules the Game scene's jobs rest on: how survivors split, which viruses a bullet damages,
 /// when a shield breaks, which virus a turret picks, the type a split virus may change to, the
-/// protein nobody taps, and the dearer second upgrade.
+/// protein nobody taps, the dearer second upgrade, and the sounds that follow the setting.
 /// </summary>
 public class GameRuleTests : GameTest
 {
@@ -60,6 +60,25 @@ public class GameRuleTests : GameTest
 
         Assert.NotEmpty(hurt);
         Assert.All(hurt, v => Assert.Equal(VirusType.Blue, v.type));
+        AssertNoScriptErrors();
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void TurretsAndBulletsSoundOnlyWithSoundOn(bool soundOn)
+    {
+        StartGame();
+        UnityBase.GameManager.instance.SetSound(soundOn);
+        bool heard = false;
+
+        Do("click Attack");
+        RunUntil(() => Level.currentView == CameraView.Split, 60f, () =>
+        {
+            heard |= Host.Objects.Any(g => g.activeInHierarchy && (g.GetComponent<TurretController>() != null || g.GetComponent<BulletController>() != null) && g.GetComponent<AudioSource>().isPlaying);
+        });
+
+        Assert.Equal(soundOn, heard);
         AssertNoScriptErrors();
     }
 

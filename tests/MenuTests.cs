@@ -102,6 +102,22 @@ public class MenuTests : AccountTest
     }
 
     [Fact]
+    public void MenuVirusesTakeTheirTypesColoursAndFadeOutAndIn()
+    {
+        Host.Start("Menu");
+        GameObject animations = Named("MenuAnimations");
+        Renderer yellow = Named("YellowMenuVirus").GetComponent<Renderer>();
+
+        Assert.Equal(Named("YellowMenuVirus").GetComponent<MenuVirus>().yellow, yellow.material.color);
+        // What the menu's animation clip sends at its marks.
+        animations.SendMessage("FadeOutViruses");
+        Assert.False(yellow.enabled);
+        animations.SendMessage("FadeInViruses");
+        Assert.True(yellow.enabled);
+        AssertNoScriptErrors();
+    }
+
+    [Fact]
     public void LoadingCyclesItsDotsUnderOneOfItsTips()
     {
         Host.Start("Loading");

@@ -145,6 +145,29 @@ public class UnityBaseTests : SceneTest
     }
 
     [Fact]
+    public void SceneNavigationGoesBackAndBackAgainThroughTheLoadingScreen()
+    {
+        Host.Start("Menu");
+        GameManager gm = GameManager.instance;
+        string Active() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+        UnityEngine.Object.FindObjectOfType<UIUtilities>().LoadScene("Review");
+        Host.Step();
+        Assert.Equal(("Review", "Menu", "Review"), (Active(), gm.GetPreviousScene(), gm.GetCurrentScene()));
+
+        UnityEngine.Object.FindObjectOfType<UIUtilities>().LoadLastScene();
+        Host.Step();
+        Assert.Equal(("Menu", "Review", "Menu"), (Active(), gm.GetPreviousScene(), gm.GetCurrentScene()));
+
+        gm.LoadLastSceneWithLoading();
+        Host.Step();
+        Assert.Equal("Loading", Active());
+        Host.Step(2);
+        Assert.Equal(("Review", "Menu", "Review"), (Active(), gm.GetPreviousScene(), gm.GetCurrentScene()));
+        AssertNoScriptErrors();
+    }
+
+    [Fact]
     public void DataResetRemovesTheSaveFileAndThePreferences()
     {
         CommonScene();
