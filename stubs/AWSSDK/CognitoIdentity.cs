@@ -2,7 +2,6 @@
 // No sign-in service is asked; the callback gets credentials made up for this pool at once.
 
 using System;
-using System.Security.Cryptography;
 using Amazon.Runtime;
 
 namespace Amazon.CognitoIdentity
@@ -10,10 +9,7 @@ namespace Amazon.CognitoIdentity
     /// <summary>Credentials for an unauthenticated identity of an identity pool.</summary>
     public class CognitoAWSCredentials
     {
-        private const string KeyChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
-        private const string SecretChars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789+/";
-
-        private ImmutableCredentials credentials;
+        private readonly ImmutableCredentials credentials = new ImmutableCredentials();
 
         /// <summary>Credentials for the given identity pool in the given region.</summary>
         public CognitoAWSCredentials(string identityPoolId, RegionEndpoint region)
@@ -34,13 +30,6 @@ namespace Amazon.CognitoIdentity
             if (callback == null)
             {
                 throw new ArgumentNullException(nameof(callback));
-            }
-            if (credentials == null)
-            {
-                credentials = new ImmutableCredentials(
-                    "ASIA" + RandomNumberGenerator.GetString(KeyChars, 16),
-                    RandomNumberGenerator.GetString(SecretChars, 40),
-                    RandomNumberGenerator.GetString(SecretChars, 64));
             }
             callback(new AmazonCognitoIdentityResult<ImmutableCredentials>(credentials, null));
         }

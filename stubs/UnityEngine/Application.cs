@@ -157,12 +157,6 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) => Set(key, 's', value ?? "");
 
-        public static void DeleteKey(string key)
-        {
-            S.Remove(key);
-            Save();
-        }
-
         public static void DeleteAll()
         {
             S.Clear();
@@ -181,8 +175,6 @@ namespace UnityEngine
         static string writerPath;
 
         public static void Log(object message) => Write("", message);
-
-        public static void LogWarning(object message) => Write("Warning: ", message);
 
         public static void LogError(object message) => Write("Error: ", message);
 

@@ -320,46 +320,9 @@ namespace UnityEngine
         public Vector3 GetPoint(float distance) => origin + direction * distance;
     }
 
-    /// <summary>A key of an AnimationCurve.</summary>
-    [Serializable]
-    public struct Keyframe
-    {
-        public float time, value;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-        }
-    }
-
-    /// <summary>A curve through keys, evaluated by linear interpolation.</summary>
+    /// <summary>A curve; the scripts only hold one in a field.</summary>
     [Serializable]
     public class AnimationCurve
     {
-        public Keyframe[] keys;
-
-        public AnimationCurve(params Keyframe[] keys) => this.keys = keys ?? new Keyframe[0];
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0)
-            {
-                return 0f;
-            }
-            if (time <= keys[0].time)
-            {
-                return keys[0].value;
-            }
-            for (int i = 1; i < keys.Length; i++)
-            {
-                if (time <= keys[i].time)
-                {
-                    Keyframe a = keys[i - 1], b = keys[i];
-                    return b.time == a.time ? b.value : a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-                }
-            }
-            return keys[keys.Length - 1].value;
-        }
     }
 }

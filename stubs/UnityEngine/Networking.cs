@@ -12,10 +12,6 @@ namespace UnityEngine.Networking
     public class UploadHandler
     {
         internal byte[] payload;
-
-        public byte[] data => payload;
-
-        public string contentType { get; set; }
     }
 
     /// <summary>Sends the given bytes.</summary>
@@ -28,8 +24,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes;
-
-        public byte[] data => bytes;
 
         public string text => bytes == null ? null : Encoding.UTF8.GetString(bytes);
     }
@@ -52,25 +46,10 @@ namespace UnityEngine.Networking
     /// <summary>An HTTP request.</summary>
     public class UnityWebRequest : IDisposable
     {
-        /// <summary>How a request ended.</summary>
-        public enum Result
-        {
-            InProgress,
-            Success,
-            ConnectionError,
-            ProtocolError,
-            DataProcessingError
-        }
-
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         Task<(long code, byte[] body, string error)> task;
         bool applied;
-
-        public UnityWebRequest(string url)
-        {
-            this.url = url;
-        }
 
         public UnityWebRequest(string url, string method)
         {
@@ -78,9 +57,9 @@ namespace UnityEngine.Networking
             this.method = method;
         }
 
-        public string url { get; set; }
+        public string url { get; }
 
-        public string method { get; set; } = "GET";
+        public string method { get; }
 
         public UploadHandler uploadHandler { get; set; }
 
@@ -90,12 +69,6 @@ namespace UnityEngine.Networking
 
         public string error { get; private set; }
 
-        public Result result { get; private set; }
-
-        public bool isNetworkError => result == Result.ConnectionError;
-
-        public bool isHttpError => result == Result.ProtocolError;
-
         public bool isDone
         {
             get
@@ -104,7 +77,6 @@ namespace UnityEngine.Networking
                 {
                     applied = true;
                     (responseCode, byte[] body, error) = task.Result;
-                    result = error == null ? Result.Success : responseCode == 0 ? Result.ConnectionError : Result.ProtocolError;
                     if (downloadHandler != null)
                     {
                         downloadHandler.bytes = body;
@@ -135,11 +107,11 @@ namespace UnityEngine.Networking
             try
             {
                 using var message = new HttpRequestMessage(new HttpMethod(method), url);
-                if (uploadHandler?.data != null)
+                if (uploadHandler?.payload != null)
                 {
-                    message.Content = new ByteArrayContent(uploadHandler.data);
+                    message.Content = new ByteArrayContent(uploadHandler.payload);
                     headers.TryGetValue("Content-Type", out string type);
-                    message.Content.Headers.TryAddWithoutValidation("Content-Type", type ?? uploadHandler.contentType ?? "application/octet-stream");
+                    message.Content.Headers.TryAddWithoutValidation("Content-Type", type ?? "application/octet-stream");
                 }
                 foreach (var h in headers)
                 {

@@ -54,8 +54,6 @@ namespace UnityEngine
 
         public int childCount => kids.Count;
 
-        public Transform GetChild(int index) => kids[index];
-
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
         internal Transform Root() => parentTr == null ? this : parentTr.Root();

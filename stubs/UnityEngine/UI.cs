@@ -18,8 +18,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
 
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
-
         public void Invoke()
         {
             foreach (UnityAction call in calls.ToArray())
@@ -35,8 +33,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction<T0>> calls = new();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 
         public void Invoke(T0 arg0)
         {
