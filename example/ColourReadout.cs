@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The host's stand-in for what the player would see drawn in the game scene: it names the
 /// colours that the scripts gave the turrets' bodies and the viruses in the camera's view, as
-/// two texts on the screen.
+/// two texts on the screen, refreshed when the screen is printed.
 /// </summary>
 public class ColourReadout : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class ColourReadout : MonoBehaviour
     public Text turrets;
     public Text viruses;
 
-    void Update()
+    public void Refresh()
     {
         turrets.text = string.Join(", ", turretBodies.Select(r => r.gameObject.activeInHierarchy ? Name(r.material.color) : "gone")) + " (top to bottom)";
         Dictionary<string, int> seen = new Dictionary<string, int>();

@@ -133,6 +133,7 @@ public static class Example
     public static string Screen()
     {
         StringBuilder screen = new StringBuilder("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ==\n");
+        UnityEngine.Object.FindObjectOfType<ColourReadout>()?.Refresh();
         foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy))
         {
             if (g.GetComponent<InputField>() is InputField field)

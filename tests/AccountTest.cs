@@ -45,8 +45,7 @@ public abstract class AccountTest : SceneTest
     protected static string SendCode(string code)
     {
         Do("type Code " + code);
-        Do("click SendCode");
-        return Settle();
+        return Do("click SendCode");
     }
 
     /// <summary>Starts at Login and signs a new player up, confirmed and logged in (at Menu).</summary>
@@ -67,8 +66,7 @@ public abstract class AccountTest : SceneTest
     }
 
     /// <summary>
-    /// Lets a request that an answer sent (a confirmed code or a new password logs in) be
-    /// answered too; returns the screen.
+    /// Lets a request sent outside a typed command be answered; returns the screen.
     /// </summary>
     protected static string Settle()
     {

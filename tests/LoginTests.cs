@@ -73,8 +73,7 @@ public class LoginTests : AccountTest
         Do("type ConfirmNewPassword Better34");
         Do("type ResetCode " + Service.LastCode(email));
         string confirmIcon = Icon("ConfirmNewPasswordIcon");
-        Do("click ResetPassword");
-        string menu = Settle();
+        string menu = Do("click ResetPassword");
 
         Assert.Contains("text Error: Invalid Email Format", refused);
         Assert.Contains("panel ForgotPanel", refused);
@@ -230,8 +229,7 @@ public class LoginTests : AccountTest
         PlayerSaveHandler.instance.gamesComplete = 1;
         Do("click LogOut");
 
-        Host.Reset();
-        Example.Register();
+        Restart();
         StartLogin();
         int waveBefore = PlayerSaveHandler.instance.wave;
         LogIn(email);

@@ -49,8 +49,7 @@ public class MenuTests : AccountTest
         NewPlayer();
         bool shownLoggedIn = Example.Find("GoToLogin") != null;
         // The player quits while logged in, starts again and plays as a guest.
-        Host.Reset();
-        Example.Register();
+        Restart();
         StartLogin();
 
         string menu = Do("click PlayAsGuest");

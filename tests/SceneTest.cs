@@ -17,6 +17,12 @@ public abstract class SceneTest : IDisposable
         dataPath = Directory.CreateTempSubdirectory("virus-test-").FullName;
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("DYNAMODB_TABLES_PATH", Path.Combine(dataPath, "tables"));
+        Restart();
+    }
+
+    /// <summary>A new run of the game on the same data folder: a fresh engine and the scenes.</summary>
+    protected static void Restart()
+    {
         Host.Reset();
         Example.Register();
     }
