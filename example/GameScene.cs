@@ -125,6 +125,8 @@ public static class GameScene
         readout.turretBodies = Array.ConvertAll(level.turrets, t => t.transform.Find("Body").GetComponent<Renderer>());
         readout.turrets = Make.Text("Turrets", null);
         readout.viruses = Make.Text("Viruses", null);
+        readout.boss = level.boss.GetComponent<FinalBossController>();
+        readout.bossText = Make.Text("BossState", null);
     }
 
     /// <summary>A virus: seven breakable pieces tagged A to G, a hidden shield and a collider.</summary>

@@ -19,6 +19,8 @@ public static class Example
 
     public static void Main()
     {
+        // Unity seeds Random differently on each run; the tests keep the stand-in's fixed seed.
+        UnityEngine.Random.InitState(Environment.TickCount);
         Register();
         Host.Start("Login");
         Console.WriteLine(Screen());
@@ -54,13 +56,14 @@ public static class Example
     {
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string error = words.Length == 0 ? "no command" : Run(words);
-        // Let the frame's scene loads happen and web answers arrive before the screen is shown; an
-        // answer may send the next request (a confirmed code or a new password logs in).
+        // Let the frame's scene loads happen, web answers arrive and short delays (a dropped
+        // colour shows after 0.1 s) pass before the screen is shown; an answer may send the next
+        // request (a confirmed code or a new password logs in).
         Host.Step();
         for (int i = 0; i < 2; i++)
         {
             Host.WaitForRequests();
-            Host.Step(2);
+            Host.Step(3);
         }
         return error == null ? Screen() : error + "\n" + Screen();
     }
@@ -127,12 +130,14 @@ public static class Example
     }
 
     /// <summary>
-    /// The screen as text: the scene, then the active texts, fields, buttons, toggles, panels and
-    /// the world objects that take a tap or a drag.
+    /// The screen as text: the scene and its orientation, then the active texts, fields, buttons
+    /// (animating or not), toggles, panels, the graph's waves and the world objects that take a
+    /// tap or a drag.
     /// </summary>
     public static string Screen()
     {
-        StringBuilder screen = new StringBuilder("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " ==\n");
+        string orientation = UnityEngine.Screen.orientation == ScreenOrientation.Portrait ? "portrait" : "landscape";
+        StringBuilder screen = new StringBuilder("== " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + " (" + orientation + ") ==\n");
         UnityEngine.Object.FindObjectOfType<ColourReadout>()?.Refresh();
         foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy))
         {
@@ -142,7 +147,7 @@ public static class Example
             }
             else if (g.GetComponent<Button>() is Button button)
             {
-                screen.AppendLine("button " + g.name + (button.IsInteractable() ? "" : " (off)"));
+                screen.AppendLine("button " + g.name + (button.IsInteractable() ? "" : " (off)") + (g.GetComponent<Animator>() is Animator a && a.enabled ? " (animating)" : ""));
             }
             else if (g.GetComponent<Toggle>() is Toggle toggle)
             {
@@ -151,6 +156,14 @@ public static class Example
             else if (g.GetComponent<Text>() is Text text && text.enabled && text.text != "")
             {
                 screen.AppendLine("text " + g.name + ": " + text.text);
+            }
+            else if (g.GetComponent<WaveRepresentation>() is WaveRepresentation bars)
+            {
+                screen.AppendLine("bars " + g.name + ": " + ColourReadout.Shares(bars));
+            }
+            else if (g.GetComponent<TurretRepresentation>() is TurretRepresentation guns)
+            {
+                screen.AppendLine("turrets " + g.name + ": " + string.Join(", ", guns.images.Select(i => ColourReadout.Name(i.color))));
             }
             else if (g.GetComponent<RectTransform>() != null && g.transform.childCount > 0)
             {

@@ -49,7 +49,7 @@ public class LoginTests : AccountTest
         Assert.False(loggedInAfterLogOut);
         Assert.Contains("button LogIn (off)", beforePassword);
         Assert.Contains("button LogIn\n", afterPassword);
-        Assert.Contains("== Menu ==", menu);
+        Assert.Contains("== Menu (landscape) ==", menu);
         Assert.Contains("text PlayerName: You are logged in as: " + email, menu);
         Assert.DoesNotContain("GoToLogin", menu);
         Assert.True(GameManager.instance.GetIsLoggedIn());

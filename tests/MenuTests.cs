@@ -58,7 +58,7 @@ public class MenuTests : AccountTest
         Assert.False(shownLoggedIn);
         Assert.Contains("button GoToLogin", menu);
         Assert.False(GameManager.instance.GetIsLoggedIn());
-        Assert.Contains("== Login ==", login);
+        Assert.Contains("== Login (portrait) ==", login);
         AssertNoScriptErrors();
     }
 
@@ -72,14 +72,12 @@ public class MenuTests : AccountTest
         Do("click SkipFeedback");
         PlayerSaveHandler.instance.wave = 3;
 
-        Host.Click(Example.Find("Play"));
-        Host.Step();
-        string shown = SceneName;
-        Host.Step(2);
+        string loading = Do("click Play");
+        string game = Do("wait 1");
 
         Assert.Equal(("Menu", "Review"), atReview);
-        Assert.Equal("Loading", shown);
-        Assert.Equal("Game", SceneName);
+        Assert.Contains("== Loading (landscape) ==\ntext NowLoading: Now Loading.\ntext Tip: Tip: ", loading);
+        Assert.Contains("== Game (landscape) ==", game);
         Assert.Equal(("Menu", "Game"), (GameManager.instance.GetPreviousScene(), GameManager.instance.GetCurrentScene()));
         Assert.Equal(0, PlayerSaveHandler.instance.wave);
         AssertNoScriptErrors();
@@ -122,7 +120,7 @@ public class MenuTests : AccountTest
         Host.Start("Loading");
         string[] tips = Named("Tip").GetComponent<TipController>().tips;
 
-        string[] dots = { Do("wait 0.3"), Do("wait 0.3"), Do("wait 0.3") };
+        string[] dots = { Do("wait 0.2"), Do("wait 0.2"), Do("wait 0.2") };
 
         Assert.Contains(Named("Tip").GetComponent<Text>().text, tips);
         Assert.Contains("text NowLoading: Now Loading..\n", dots[0]);

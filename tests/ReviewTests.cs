@@ -40,7 +40,7 @@ public class ReviewTests : AccountTest
         string menu = Do("click Submit");
 
         Assert.Contains("button Q1Next (off)", locked);
-        Assert.Contains("== Menu ==", menu);
+        Assert.Contains("== Menu (landscape) ==", menu);
         Assert.Equal(new[] { "Somewhat", "the colours", "more levels", "Yes", "Maybe" }, Answers(FeedbackRows().Single()));
         Assert.True(GameManager.instance.GetFeedbackSubmitted());
         Assert.False(Example.Find("Feedback").GetComponent<Animator>().enabled);

@@ -162,7 +162,7 @@ public class UnityBaseTests : SceneTest
         gm.LoadLastSceneWithLoading();
         Host.Step();
         Assert.Equal("Loading", Active());
-        Host.Step(2);
+        Host.Run(1.1f);
         Assert.Equal(("Review", "Menu", "Review"), (Active(), gm.GetPreviousScene(), gm.GetCurrentScene()));
         AssertNoScriptErrors();
     }

@@ -30,7 +30,7 @@ namespace UnityEngine
         static readonly Dictionary<Type, bool> storable = new();
         static List<(Component a, Component b, bool trigger)> touching = new List<(Component, Component, bool)>();
         internal static string scene = "", nextScene;
-        internal static int frame;
+        internal static int frame, sceneFrame;
         static bool building;
         static double fixedAccum;
         static int ids;
@@ -617,7 +617,8 @@ namespace UnityEngine
 
         // ---- scenes ----
 
-        internal static bool RequestScene(string name)
+        /// <summary>Asks for a scene to be loaded at the end of the frame, or of a later frame.</summary>
+        internal static bool RequestScene(string name, int afterFrames = 0)
         {
             if (!builders.ContainsKey(name))
             {
@@ -625,6 +626,7 @@ namespace UnityEngine
                 return false;
             }
             nextScene = name;
+            sceneFrame = frame + afterFrames;
             return true;
         }
 
@@ -749,7 +751,7 @@ namespace UnityEngine
                     DestroyNow(d.target);
                 }
             }
-            if (nextScene != null)
+            if (nextScene != null && frame >= sceneFrame)
             {
                 string s = nextScene;
                 nextScene = null;

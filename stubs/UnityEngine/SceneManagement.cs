@@ -14,10 +14,13 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
 
-        /// <summary>An operation that is done once the switch has happened (null for an unknown scene).</summary>
+        /// <summary>
+        /// An operation that is done once the switch has happened, after about a second of frames
+        /// as a real load takes (null for an unknown scene).
+        /// </summary>
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
-            if (!Engine.RequestScene(sceneName))
+            if (!Engine.RequestScene(sceneName, 60))
             {
                 return null;
             }
