@@ -56,14 +56,15 @@ public static class Example
     {
         string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string error = words.Length == 0 ? "no command" : Run(words);
-        // Let the frame's scene loads happen, web answers arrive and short delays (a dropped
-        // colour shows after 0.1 s) pass before the screen is shown; an answer may send the next
-        // request (a confirmed code or a new password logs in).
+        // Let the frame's scene loads happen, web answers arrive and short delays pass before the
+        // screen is shown; an answer may send the next request (a confirmed code or a new password
+        // logs in). A dropped colour is taken in the next physics step (every 0.02 s, not every
+        // frame) and shows 0.1 s later, so the command runs eleven frames (about 0.18 s).
         Host.Step();
         for (int i = 0; i < 2; i++)
         {
             Host.WaitForRequests();
-            Host.Step(3);
+            Host.Step(5);
         }
         return error == null ? Screen() : error + "\n" + Screen();
     }
