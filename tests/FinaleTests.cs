@@ -14,15 +14,19 @@ public class FinaleTests : GameTest
     Animator bossAnim;
 
     /// <summary>
-    /// Plays the last wave from a save at wave 8 with eight waves archived, every virus killed as
-    /// it attacks (the turrets silent), until the boss comes; the turrets fire again if asked.
+    /// Plays the last wave from a save at wave 8 with eight waves archived (none for a guest),
+    /// every virus killed as it attacks (the turrets silent), until the boss comes; the turrets
+    /// fire again if asked.
     /// </summary>
-    void ToTheBoss(bool turretsFire)
+    void ToTheBoss(bool turretsFire, bool guest = false)
     {
         StartGame();
-        LogIn();
+        if (!guest)
+        {
+            LogIn();
+        }
         Save.wave = 8;
-        for (int i = 0; i < 8; i++)
+        for (int i = 0; i < (guest ? 0 : 8); i++)
         {
             WaveInfo wave = new WaveInfo();
             wave.InitWave(5, 5, 5, 5, Enumerable.Range(0, 4).Select(t => new GunInfo { type = (VirusType)t }).ToArray());
@@ -52,7 +56,7 @@ public class FinaleTests : GameTest
         Assert.Equal(10, Save.wave);
         Assert.True(Level.boss.activeSelf);
         Assert.All(Level.virusPool, v => Assert.False(v.gameObject.activeSelf));
-        Assert.Equal(9, Save.allWaves.Count);
+        Assert.Equal(guest ? 0 : 9, Save.allWaves.Count);
         foreach (TurretController turret in Level.turrets)
         {
             turret.attackRate = turretsFire ? rate : 1000f;
@@ -85,13 +89,14 @@ public class FinaleTests : GameTest
     }
 
     [Fact]
-    public void WithoutTheExplosionTheFinaleEndsWhenBossWaitRunsOut()
+    public void WithoutTheExplosionTheFinaleEndsWhenBossWaitRunsOutAndAGuestSeesNoGraph()
     {
-        ToTheBoss(false);
+        ToTheBoss(false, true);
         float wait = View.instance.bossWait;
         float start = Time.time;
 
         RunUntil(() => View.instance.finishedPanel.activeSelf, 60f);
+        Host.Step();
 
         Assert.False(boss.explode);
         // Two seconds before the wait starts, and two for the sparkle after it.
@@ -145,6 +150,14 @@ public class FinaleTests : GameTest
             upgrade.OnStateUpdate(anim, info, 0);
         }
         Assert.Equal("UpgradeUIAnimation", Host.State(anim));
+        // Playing on, the animation goes back to its start every playTime.
+        anim.enabled = true;
+        for (float t = 0; t < upgrade.playTime * 1.5f; t += Time.deltaTime)
+        {
+            Host.Step();
+            upgrade.OnStateUpdate(anim, info, 0);
+        }
+        Assert.True(Host.StateTime(anim) < upgrade.playTime);
 
         // Leaving the state starts the count again.
         anim.Play("Other");

@@ -71,14 +71,36 @@ public class GameRuleTests : GameTest
         StartGame();
         UnityBase.GameManager.instance.SetSound(soundOn);
         bool heard = false;
+        bool impactHeard = false;
 
         Do("click Attack");
         RunUntil(() => Level.currentView == CameraView.Split, 60f, () =>
         {
             heard |= Host.Objects.Any(g => g.activeInHierarchy && (g.GetComponent<TurretController>() != null || g.GetComponent<BulletController>() != null) && g.GetComponent<AudioSource>().isPlaying);
+            // An impact goes on sounding after its bullet is gone.
+            impactHeard |= Host.Objects.Any(g => g.GetComponent<AudioSource>() is AudioSource source && source.isPlaying && source.clip.name == "impact");
         });
 
         Assert.Equal(soundOn, heard);
+        Assert.Equal(soundOn, impactHeard);
+        AssertNoScriptErrors();
+    }
+
+    [Fact]
+    public void ABulletWhoseTargetIsGoneBeforeItsFirstPhysicsStepRemovesItself()
+    {
+        StartGame();
+        TurretController turret = Turret(1);
+        turret.currentTarget = Make.Obj("Target");
+        turret.Spawn(turret.transform);
+        BulletController bullet = turret.GetComponentInChildren<BulletController>();
+        bullet.gameObject.SetActive(false);
+        Object.Destroy(turret.currentTarget);
+        Host.Step();
+        bullet.gameObject.SetActive(true);
+        Host.Step(3);
+
+        Assert.True(bullet == null);
         AssertNoScriptErrors();
     }
 
@@ -103,6 +125,36 @@ public class GameRuleTests : GameTest
         Assert.Equal(new[] { "PieceA" }, pieces.Where(p => p.explode).Select(p => p.name));
         Host.Run(0.6f);
         Assert.Equal(new[] { "PieceA" }, pieces.Where(p => !p.gameObject.activeSelf).Select(p => p.name));
+        AssertNoScriptErrors();
+    }
+
+    [Fact]
+    public void AVirusKilledPartWayComesBackWholeAndAttacksFromItsPathsFirstPoint()
+    {
+        StartGame();
+        VirusController virus = Level.virusPool[0];
+        VirusPiece[] pieces = virus.GetComponentsInChildren<VirusPiece>();
+        Vector3 start = virus.transform.position;
+        Transform[] points = Enumerable.Range(0, 4).Select(i => Make.At("Point" + i, null, start + new Vector3(0, i + 1, 0)).transform).ToArray();
+        WaypointController.instance.beginning = new[] { points[0] };
+        WaypointController.instance.second = new[] { points[1] };
+        WaypointController.instance.third = new[] { points[2] };
+        WaypointController.instance.end = new[] { points[3] };
+        virus.StartAttack();
+        RunUntil(() => Vector3.Distance(virus.transform.position, points[1].position) < 0.2f);
+        virus.TakeDamage(1);
+        virus.TakeDamage(virus.health);
+
+        // Reused as SimplePool.Spawn and SplitVirus do, then sent on a new attack from the second point.
+        virus.gameObject.SetActive(true);
+        virus.transform.position = points[1].position;
+        virus.PopState();
+        virus.inactive = false;
+        virus.StartAttack();
+        Host.Step();
+        Assert.True(virus.transform.position.y < points[1].position.y);
+        virus.TakeDamage(1);
+        Assert.Equal(new[] { "PieceA" }, pieces.Where(p => p.explode).Select(p => p.name));
         AssertNoScriptErrors();
     }
 

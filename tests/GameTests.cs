@@ -76,6 +76,10 @@ public class GameTests : GameTest
         Assert.False(lost.waveComplete);
         Assert.Equal(0, lost.livesLeft);
         Assert.Equal(1, (int)Assert.Single(GameDataTable())["Wave"]);
+        // The survivors that still come in and the end of the wave save nothing more.
+        RunUntil(SelectionShown);
+        Assert.Single(Save.allWaves);
+        Assert.Single(GameDataTable());
 
         Do("click Menu");
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);

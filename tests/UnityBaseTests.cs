@@ -244,6 +244,15 @@ public class UnityBaseTests : SceneTest
         Assert.InRange(session.GetProperty("Duration").GetSingle(), 4f, 7f);
         Assert.Equal("True", Assert.Single(Table("PlayerQuizData")).GetProperty("isCorrect").GetString());
         Assert.Equal("5", Assert.Single(Table("PlayerFeedbackData")).GetProperty("Q5Response").GetString());
+
+        // A later session, answer and feedback of the same player are rows of their own.
+        System.Threading.Thread.Sleep(1100);
+        AmazonController.CreateSessionData("ann", "game", start, 3);
+        AmazonController.CreateQuizData("ann", "game", "later", "stage", 2, false, "a", "b");
+        AmazonController.CreateFeedbackData("ann", "game", "1", "2", "3", "4", "6");
+        Assert.Equal(2, Table("PlayerGameData").Length);
+        Assert.Equal(2, Table("PlayerQuizData").Length);
+        Assert.Equal(2, Table("PlayerFeedbackData").Length);
         AssertNoScriptErrors();
     }
 

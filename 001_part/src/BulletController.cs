@@ -33,9 +33,9 @@ public class BulletController : AI
         // target moves.
         if (!dirSet)
         {
-            // Bullets only travel leftwards; a target at or to the right of the bullet gets the
-            // bullet destroyed instead.
-            if (myTarget.transform.position.x < myTransform.position.x)
+            // Bullets only travel leftwards; a target that is gone, or at or to the right of the
+            // bullet, gets the bullet destroyed instead.
+            if (myTarget != null && myTarget.transform.position.x < myTransform.position.x)
             {
                 dir = myTarget.transform.position - myTransform.position;
             }
@@ -84,8 +84,9 @@ public class BulletController : AI
 
                         if (GameManager.instance.GetIsSoundOn() && audioSource.enabled)
                         {
-                            audioSource.clip = impactSounds[Random.Range(0, impactSounds.Length)];
-                            audioSource.Play();
+                            // Played from an object of its own, so the sound goes on after this
+                            // bullet is destroyed.
+                            AudioSource.PlayClipAtPoint(impactSounds[Random.Range(0, impactSounds.Length)], myTransform.position, audioSource.volume);
                         }
                     }
                 }

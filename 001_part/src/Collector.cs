@@ -39,7 +39,7 @@ public class Collector : MonoBehaviour
         origScale = transform.localScale;
         // Saved so StartCollecting can put the parent back here after the fly-off.
         origPos = transform.parent.localPosition;
-        origY = transform.position.y;
+        origY = transform.localPosition.y;
     }
 
     // Update is called once per frame

@@ -3,8 +3,8 @@ using UnityEngine;
 public class DrawGraph : MonoBehaviour
 {
     /// <summary>
-    /// Nine slots by default; each slot reads one saved wave, so allWaves needs at least this many
-    /// entries.
+    /// Nine slots by default; each slot reads one saved wave, and slots past the saved waves (a
+    /// guest saves none) are left as they are.
     /// </summary>
     public WaveRepresentation[] waves = new WaveRepresentation[9];
     public TurretRepresentation[] turrets = new TurretRepresentation[9];
@@ -33,7 +33,7 @@ public class DrawGraph : MonoBehaviour
 
     void DrawTurrets()
     {
-        for (int i = 0; i < turrets.Length; i++)//for every turret
+        for (int i = 0; i < turrets.Length && i < PlayerSaveHandler.instance.allWaves.Count; i++)//for every turret
         {
             // Turret numbers passed on are 1-based.
             turrets[i].UpdateColours(i + 1);//update the local ui's colours
@@ -43,7 +43,7 @@ public class DrawGraph : MonoBehaviour
     void DrawWaves()
     {
         //essentially we want to work out the number of viruses in each wave by dividing the total by 20 and presenting the result as a percentage
-        for (int i = 0; i < waves.Length; i++)
+        for (int i = 0; i < waves.Length && i < PlayerSaveHandler.instance.allWaves.Count; i++)
         {   
             waves[i].ResizeRepresentation( DetermineWavePercentage(VirusType.Blue, i + 1), DetermineWavePercentage(VirusType.Green, i + 1), DetermineWavePercentage(VirusType.Yellow, i + 1), DetermineWavePercentage(VirusType.Purple, i + 1));
 

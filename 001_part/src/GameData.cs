@@ -6,15 +6,15 @@ using UnityEngine;
 public class GameData //player score
 {
     /// <summary>
-    /// No range key is declared here, so PlayerID alone identifies an item.
+    /// With EntryTime as the range key, each saved wave is an item of its own.
     /// </summary>
-    [DynamoDBHashKey] //Hash keys define the partition. Unique.
+    [DynamoDBHashKey] //Hash keys define the partition.
     public  string PlayerID { get; set; }
 
     /// <summary>
     /// Stored as month-first text, so values sort by month before year, not by time.
     /// </summary>
-    [DynamoDBProperty]
+    [DynamoDBRangeKey]
     public string EntryTime { get; set; }
 
     [DynamoDBProperty]

@@ -9,14 +9,14 @@ using Amazon;
 public class GameSession
 {
     /// <summary>
-    /// PlayerID alone is the key, so every session for a player shares one key.
+    /// PlayerID with LevelEndTime as the range key, so each session for a player is a row of its own.
     /// </summary>
     [DynamoDBHashKey]
     public string PlayerID
     {
         get; set;
     }
-    [DynamoDBProperty]
+    [DynamoDBRangeKey]
     public string LevelEndTime
     {
         get; set;

@@ -74,7 +74,7 @@ public class Group : MonoBehaviour
         }
         else
         {
-            Debug.Log("Try get val failed, pieces: " + p.Count);
+            Debug.Log("Try get val failed, key: " + key);
         }
     }
 

@@ -203,9 +203,13 @@ public class LevelManager : MonoBehaviour
         moveFinished = false;
         count = 0;
 
-        // curWave must be completed before SaveToAmazon copies it.
-        PlayerSaveHandler.instance.curWave.CompleteWave(PlayerSaveHandler.instance.points, PlayerSaveHandler.instance.pointsSpawned, survivors.Count, lives, true);
-        SaveToAmazon(true);
+        // curWave must be completed before SaveToAmazon copies it. A lost wave was saved when
+        // the loss panel showed.
+        if (!lossPanel.activeSelf)
+        {
+            PlayerSaveHandler.instance.curWave.CompleteWave(PlayerSaveHandler.instance.points, PlayerSaveHandler.instance.pointsSpawned, survivors.Count, lives, true);
+            SaveToAmazon(true);
+        }
 
         if (survivors.Count > 0)
         {
@@ -439,13 +443,13 @@ public class LevelManager : MonoBehaviour
         virusAttackCount += 1;
 
         // The loss panel shows only when a survivor arrives with lives already at 0. With livesMax
-        // 3, the fourth survivor triggers it.
+        // 3, the fourth survivor triggers it; the survivors after it leave the lost wave as saved.
         if (lives > 0)
         {
             lives--;
         }
 
-        else
+        else if (!lossPanel.activeSelf)
         {
             lossPanel.SetActive(true);
             print("Out of Lives");

@@ -9,14 +9,14 @@ using Amazon.DynamoDBv2;
 public class PlayerFeedback
 {
     /// <summary>
-    /// PlayerID is the only key, so a player's entries share one key.
+    /// PlayerID with EntryTime as the range key, so each of a player's entries is a row of its own.
     /// </summary>
     [DynamoDBHashKey]
     public string PlayerID
     {
         get; set;
     }
-    [DynamoDBProperty]
+    [DynamoDBRangeKey]
     public string EntryTime
     {
         get; set;

@@ -10,7 +10,7 @@ using Amazon;
 public class QuizSession
 {
     /// <summary>
-    /// PlayerID is the only key, so each new save for a player writes to the same key.
+    /// PlayerID with EntryTime as the range key, so each new save for a player is a row of its own.
     /// </summary>
     [DynamoDBHashKey]
     public string PlayerID
@@ -22,7 +22,7 @@ public class QuizSession
     {
         get; set;
     }
-    [DynamoDBProperty]
+    [DynamoDBRangeKey]
     public string EntryTime
     {
         get; set;

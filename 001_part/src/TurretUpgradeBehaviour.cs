@@ -11,7 +11,8 @@ public class TurretUpgradeBehaviour : StateMachineBehaviour
         //if our timer has exceeded the time we set
         if (timer >= playTime)
         {
-            animator.Play("UpgradeUIAnimation", -1, float.NegativeInfinity);// reset the animation to the start 
+            animator.Play("UpgradeUIAnimation", -1, 0f);// reset the animation to the start 
+            timer = 0;// and count a full playTime again
         }
     }
     //when finished reset timer

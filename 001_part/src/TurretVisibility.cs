@@ -136,9 +136,9 @@ public class TurretVisibility : MonoBehaviour
         for (int x = 0; x < viruses.Count; x++)
         {
 
-            // With matching turrets and more than one candidate, the last virus that is closer to
-            // this turret than any matching turret wins, not the nearest one; for viruses equally
-            // far from both nothing is picked.
+            // With matching turrets and more than one candidate, the nearest of the viruses that
+            // are closer to this turret than to one of the matching turrets wins; when none is,
+            // nothing is picked.
             if(turret.similarTurrets.Count > 0 && viruses.Count > 1)
             {
                 float dist = Mathf.Abs(viruses[x].transform.position.y - turret.transform.position.y);
@@ -147,8 +147,9 @@ public class TurretVisibility : MonoBehaviour
                 {
                     float otherDist = Mathf.Abs(viruses[x].transform.position.y - turret.similarTurrets[i].transform.position.y);
 
-                    if(otherDist > dist)
+                    if(otherDist > dist && dist < shortestDist)
                     {
+                        shortestDist = dist;
                         closest = viruses[x];
                     }
                     

@@ -280,6 +280,10 @@ public class VirusController : AI
             // Health is restored before despawning so the pooled object comes back full.
             health = baseHealth;
             ResetProgress(); //reset progress back to 0
+            // The reused virus detaches its pieces from the first again and starts a new path at
+            // its first point.
+            detachableCount = 0;
+            count = 0;
             attacking = false; //the attack is now over
             SetTargeted(false);
             ResetVirus();

@@ -167,8 +167,8 @@ namespace UnityBase
         /// <param name="n">Gameobject to scale</param>
         public void ScaleButton(GameObject n)
         {
-            // The target is kept in one field, so a second press during the scale overwrites the
-            // target and size of the first.
+            // The target and size are kept in fields that Scale reads before its first yield, so a
+            // second press during the scale leaves the first one's object alone.
             obj = n;
 
             width = obj.GetComponent<RectTransform>().localScale.x * scaleFactor;
@@ -186,14 +186,20 @@ namespace UnityBase
         {
             // The size is captured when the coroutine runs, after the shrink targets were computed
             // from the same scale.
-            Vector3 prevSize = obj.GetComponent<RectTransform>().localScale;
+            GameObject target = obj;
+            Vector3 prevSize = target.GetComponent<RectTransform>().localScale;
 
-            // The z scale is set to 0 while shrunk and comes back from prevSize afterwards.
-            obj.GetComponent<RectTransform>().localScale = new Vector3(width, height, 0);
+            // The z scale is set to 0 while shrunk and comes back from prevSize afterwards, so a
+            // press on a button that is still shrunk leaves it to the first press to restore.
+            if (prevSize.z == 0)
+            {
+                yield break;
+            }
+            target.GetComponent<RectTransform>().localScale = new Vector3(width, height, 0);
 
             yield return new WaitForSeconds(scaleTime);
 
-            obj.GetComponent<RectTransform>().localScale = prevSize;
+            target.GetComponent<RectTransform>().localScale = prevSize;
         }
 
         /// <summary>

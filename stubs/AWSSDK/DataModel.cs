@@ -28,6 +28,12 @@ namespace Amazon.DynamoDBv2.DataModel
     {
     }
 
+    /// <summary>Marks the member that is the item's range (sort) key.</summary>
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
+    public sealed class DynamoDBRangeKeyAttribute : Attribute
+    {
+    }
+
     /// <summary>Marks a member that is stored as an attribute of the item.</summary>
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
     public sealed class DynamoDBPropertyAttribute : Attribute
@@ -45,7 +51,7 @@ namespace Amazon.DynamoDBv2.DataModel
             this.client = client ?? throw new ArgumentNullException(nameof(client));
         }
 
-        /// <summary>Puts the object into its table, replacing the item with the same key, then calls back.</summary>
+        /// <summary>Puts the object into its table, replacing the item with the same keys, then calls back.</summary>
         public void SaveAsync<T>(T value, Action<AmazonResult> callback)
         {
             Exception error = null;

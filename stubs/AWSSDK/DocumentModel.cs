@@ -9,13 +9,14 @@ using Amazon.DynamoDBv2.DataModel;
 
 namespace Amazon.DynamoDBv2.DocumentModel
 {
-    /// <summary>An item made from an object: its table, its hash key and its attributes.</summary>
+    /// <summary>An item made from an object: its table, its keys and its attributes.</summary>
     internal sealed class ItemDocument
     {
-        private ItemDocument(string tableName, string hashKeyName, JsonObject attributes)
+        private ItemDocument(string tableName, string hashKeyName, string rangeKeyName, JsonObject attributes)
         {
             TableName = tableName;
             HashKeyName = hashKeyName;
+            RangeKeyName = rangeKeyName;
             Attributes = attributes;
         }
 
@@ -25,10 +26,13 @@ namespace Amazon.DynamoDBv2.DocumentModel
         /// <summary>The name of the hash key attribute.</summary>
         public string HashKeyName { get; }
 
+        /// <summary>The name of the range key attribute, or null when the class declares none.</summary>
+        public string RangeKeyName { get; }
+
         /// <summary>The attributes, hash key first; null members are left out.</summary>
         public JsonObject Attributes { get; }
 
-        /// <summary>Makes the item from the object's DynamoDBHashKey and DynamoDBProperty members.</summary>
+        /// <summary>Makes the item from the object's DynamoDBHashKey, DynamoDBRangeKey and DynamoDBProperty members.</summary>
         public static ItemDocument From(object value)
         {
             if (value == null)
@@ -43,13 +47,15 @@ namespace Amazon.DynamoDBv2.DocumentModel
             }
 
             string hashKeyName = null;
+            string rangeKeyName = null;
             JsonNode hashKey = null;
             var others = new List<KeyValuePair<string, JsonNode>>();
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
             foreach (MemberInfo member in type.GetMembers(flags))
             {
                 bool isHashKey = member.IsDefined(typeof(DynamoDBHashKeyAttribute), true);
-                if (!isHashKey && !member.IsDefined(typeof(DynamoDBPropertyAttribute), true))
+                bool isRangeKey = member.IsDefined(typeof(DynamoDBRangeKeyAttribute), true);
+                if (!isHashKey && !isRangeKey && !member.IsDefined(typeof(DynamoDBPropertyAttribute), true))
                 {
                     continue;
                 }
@@ -71,22 +77,23 @@ namespace Amazon.DynamoDBv2.DocumentModel
                 }
                 JsonNode node = memberValue == null ? null : JsonSerializer.SerializeToNode(memberValue, memberType);
 
+                if ((isHashKey || isRangeKey) && (memberValue == null || memberValue is string text && text.Length == 0))
+                {
+                    throw new InvalidOperationException(
+                        $"Missing the key {member.Name} in the item for table {table.TableName}.");
+                }
                 if (isHashKey)
                 {
                     if (hashKeyName != null)
                     {
                         throw new InvalidOperationException($"Type {type.Name} has more than one DynamoDBHashKey.");
                     }
-                    if (memberValue == null || memberValue is string text && text.Length == 0)
-                    {
-                        throw new InvalidOperationException(
-                            $"Missing the key {member.Name} in the item for table {table.TableName}.");
-                    }
                     hashKeyName = member.Name;
                     hashKey = node;
                 }
                 else if (node != null)
                 {
+                    rangeKeyName = isRangeKey ? member.Name : rangeKeyName;
                     others.Add(new KeyValuePair<string, JsonNode>(member.Name, node));
                 }
             }
@@ -100,7 +107,7 @@ namespace Amazon.DynamoDBv2.DocumentModel
             {
                 attributes[pair.Key] = pair.Value;
             }
-            return new ItemDocument(table.TableName, hashKeyName, attributes);
+            return new ItemDocument(table.TableName, hashKeyName, rangeKeyName, attributes);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Amazon.DynamoDBv2.Model
             return folder;
         }
 
-        /// <summary>Puts the item into its table, replacing the item with the same hash key.</summary>
+        /// <summary>Puts the item into its table, replacing the item with the same hash and range keys.</summary>
         public static void Put(ItemDocument item)
         {
             if (!TableName.IsMatch(item.TableName))
@@ -44,10 +44,12 @@ namespace Amazon.DynamoDBv2.Model
                 JsonArray items = Load(path);
 
                 JsonNode key = item.Attributes[item.HashKeyName];
+                JsonNode rangeKey = item.RangeKeyName == null ? null : item.Attributes[item.RangeKeyName];
                 int index = -1;
                 for (int i = 0; i < items.Count && index < 0; i++)
                 {
-                    if (items[i] is JsonObject existing && JsonNode.DeepEquals(existing[item.HashKeyName], key))
+                    if (items[i] is JsonObject existing && JsonNode.DeepEquals(existing[item.HashKeyName], key)
+                        && (rangeKey == null || JsonNode.DeepEquals(existing[item.RangeKeyName], rangeKey)))
                     {
                         index = i;
                     }

@@ -31,7 +31,7 @@ namespace UnityEngine
         internal Dictionary<string, (float length, string method)> clips = new Dictionary<string, (float, string)>();
         readonly Dictionary<string, bool> bools = new();
         internal string state;
-        float stateTime;
+        internal float stateTime;
         bool fired;
 
         float Length => state != null && clips.TryGetValue(state, out var c) ? c.length : 0f;
@@ -108,6 +108,18 @@ namespace UnityEngine
             {
                 oneShot = shot.length;
             }
+        }
+
+        /// <summary>Plays the clip from a new object at the position, destroyed when the clip ends.</summary>
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f)
+        {
+            GameObject player = new GameObject("One shot audio", typeof(AudioSource));
+            player.transform.position = position;
+            AudioSource source = player.GetComponent<AudioSource>();
+            source.clip = clip;
+            source.volume = volume;
+            source.Play();
+            Destroy(player, clip.length);
         }
 
         public void Pause() => paused = true;

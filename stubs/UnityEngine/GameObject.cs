@@ -30,7 +30,8 @@ namespace UnityEngine
             }
         }
 
-        public Transform transform => tr;
+        /// <summary>The object's Transform; a destroyed object throws, as Unity's missing reference does.</summary>
+        public Transform transform => destroyed ? throw new NullReferenceException($"The object {name} has been destroyed.") : tr;
 
         public string tag { get; set; } = "Untagged";
 

@@ -137,6 +137,9 @@ namespace UnityEngine.StandIn
         /// <summary>The state that the animator plays now.</summary>
         public static string State(Animator animator) => animator.state;
 
+        /// <summary>How long, in seconds, the animator has played its state.</summary>
+        public static float StateTime(Animator animator) => animator.stateTime;
+
         /// <summary>Blocks until every web request sent so far has its answer; false on timeout.</summary>
         public static bool WaitForRequests(int timeoutMs = 10000)
         {
