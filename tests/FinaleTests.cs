@@ -21,16 +21,16 @@ public class FinaleTests : GameTest
     void ToTheBoss(bool turretsFire, bool guest = false)
     {
         StartGame();
+        Save.wave = 8;
         if (!guest)
         {
             LogIn();
-        }
-        Save.wave = 8;
-        for (int i = 0; i < (guest ? 0 : 8); i++)
-        {
-            WaveInfo wave = new WaveInfo();
-            wave.InitWave(5, 5, 5, 5, Enumerable.Range(0, 4).Select(t => new GunInfo { type = (VirusType)t }).ToArray());
-            Save.allWaves.Add(wave);
+            for (int i = 0; i < 8; i++)
+            {
+                WaveInfo wave = new WaveInfo();
+                wave.InitWave(5, 5, 5, 5, Enumerable.Range(0, 4).Select(t => new GunInfo { type = (VirusType)t }).ToArray());
+                Save.allWaves.Add(wave);
+            }
         }
         float rate = Turret(1).attackRate;
         boss = Level.boss.GetComponent<FinalBossController>();
